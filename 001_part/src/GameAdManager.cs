@@ -1,0 +1,296 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Boo.Lang;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Ad state is static and shared across scenes. The component instance only picks one ad object,
+/// keeps it alive and starts the SDKs.
+/// </summary>
+[Serializable]
+public class GameAdManager : UnityEngine.MonoBehaviour
+{
+    public GameObject[] addObjects;
+    [NonSerialized] public static bool startMission;
+    [NonSerialized] public static bool exitGame;
+    [NonSerialized] private static int appLovinCount = ((int)1);
+    [NonSerialized] private static int minInterstitialTime = ((int)120);
+    /// <summary>
+    /// Starts three intervals in the past so the first interstitial is allowed at launch. With 120
+    /// this is -360, and -360 + 120 = -240 is already below Time.time.
+    /// </summary>
+    [NonSerialized] private static int lastInterstitialTime = ((int)(-3 * minInterstitialTime));
+    [NonSerialized] private static bool test = false;
+    [NonSerialized] private static bool showAdsOnStarMission = false;
+    [NonSerialized] private static bool showAdsOnExitGame = false;
+    [NonSerialized] private static bool bannerVisible = false;
+    private GameObject addObject;
+
+    /// <summary>
+    /// Expects a comma-separated line with at least 7 fields; fields 0 to 2 are not read. On a
+    /// request error or fewer fields, the defaults stay. A non-numeric field makes int.Parse throw,
+    /// which ends the coroutine with earlier fields already applied.
+    /// </summary>
+    public virtual IEnumerator LoadDataFromNet()
+    {
+        UnityEngine.Debug.Log("Start WWW request");
+        WWW www = new WWW("http://ads.example/ZombieDefense/ADS.txt");
+        yield return www;
+        if (!string.IsNullOrEmpty(www.error)) 
+        {
+            UnityEngine.Debug.Log(www.error);
+        }
+        else
+        {
+            UnityEngine.Debug.Log(www.text);
+            string[] data = www.text.Split(new char[] {','});
+            if (data.Length >= ((int)7)) 
+            {
+                appLovinCount = int.Parse(data[((int)3)]);
+                // Field 4 is in minutes, so "3" gives 180 seconds.
+                minInterstitialTime = int.Parse(data[((int)4)]) * ((int)60);
+                showAdsOnStarMission = data[((int)5)] == "1";
+                showAdsOnExitGame = data[((int)6)] == "1";
+            }
+        }
+    }
+
+    public virtual IEnumerator Start()
+    {
+        {
+            // 90 of 100 rolls use slot 0, or slot 3 on Amazon when the array has at least 4
+            // entries; the other 10 use slot 1. addObjects needs at least 2 entries.
+            int random = UnityEngine.Random.Range(((int)0), ((int)100));
+            if (random < ((int)90)) 
+            {
+                if (Platform.amazon && addObjects.Length >= ((int)4)) 
+                {
+                    addObject = ((GameObject)addObjects[((int)3)]);
+                }
+                else
+                {
+                    addObject = ((GameObject)addObjects[((int)0)]);
+                }
+            }
+            else
+            {
+                addObject = ((GameObject)addObjects[((int)1)]);
+            }
+        }
+        // With ads off, the chosen object is destroyed and no SDK is started. This manager is then
+        // not kept across scenes.
+        if (!GameAdManager.AreAdActive()) 
+        {
+            if (addObject != null) 
+            {
+                UnityEngine.Object.Destroy(addObject);
+            }
+            yield break;
+        }
+        // Survives scene loads together with its ad object, so the SDK objects stay alive.
+        UnityEngine.Object.DontDestroyOnLoad(((Component)(((Component)this))).gameObject);
+        if (addObject != null) 
+        {
+            UnityEngine.Object.DontDestroyOnLoad(addObject);
+        }
+        AppLovin.InitializeSdk();
+        yield return null;
+        AppLovin.PreloadInterstitial();
+        yield return ((object)(new WaitForSeconds(1)));
+        addObject.SetActive(true);
+        yield return null;
+        // The Upgrade170 key suppresses the banner here, in ShowBanner and via CheckBannerOff.
+        if (!UnityEngine.PlayerPrefs.HasKey(((string)"Upgrade170")) && AdMobController.Instance != null) 
+        {
+            AdMobController.Instance.DisplayBanner(((string)"banner1"));
+            bannerVisible = true;
+        }
+        yield return null;
+        if (AdMobController.Instance != null) 
+        {
+            AdMobController.Instance.LoadInterstitial();
+        }
+    }
+
+    public static void CheckBannerOff()
+    {
+        if (UnityEngine.PlayerPrefs.HasKey(((string)"Upgrade170"))) 
+        {
+            GameAdManager.HideBanner();
+        }
+    }
+
+    /// <summary>
+    /// Returns an empty string unless test is set, so the Loading text gets no suffix. AppLovin is
+    /// reported before AdMob.
+    /// </summary>
+    public static string GetVendorName()
+    {
+        if (!(test)) 
+        {
+            return ((string)System.String.Empty);
+        }
+        string r = ((string)"\n");
+        if (!AppLovin.HasPreloadedInterstitial()) 
+        {
+            if (AdMobController.Instance == null || !AdMobController.Instance.IsInterstitialReady()) 
+            {
+                return r + "No vendor ready";
+            }
+            else
+            {
+                return r + "AdMob";
+            }
+        }
+        return r + "AppLovin";
+    }
+
+    /// <summary>
+    /// Owning either purchase key writes all three keys, including Upgrade170, which blocks
+    /// banners. pelviTo returns false without touching prefs.
+    /// </summary>
+    public static bool AreAdActive()
+    {
+        if (Platform.pelviTo) 
+        {
+            return false;
+        }
+        if (UnityEngine.PlayerPrefs.HasKey(((string)"shopMapPack1")) || UnityEngine.PlayerPrefs.HasKey(((string)"Upgrade110"))) 
+        {
+            UnityEngine.PlayerPrefs.SetInt(((string)"shopMapPack1"), ((int)173));
+            UnityEngine.PlayerPrefs.SetInt(((string)"Upgrade110"), ((int)1));
+            UnityEngine.PlayerPrefs.SetInt(((string)"Upgrade170"), ((int)1));
+            return false;
+        }
+        return true;
+    }
+
+    public static bool IsVendorReady()
+    {
+        return (AmazonAds.current != null && AmazonAds.current.IsInterstitialReady()) || AppLovin.HasPreloadedInterstitial() || (AdMobController.Instance != null && AdMobController.Instance.IsInterstitialReady());
+    }
+
+    /// <summary>
+    /// test skips only the interval; a vendor must still be ready.
+    /// </summary>
+    public static bool CanShowNextFullScreenAd()
+    {
+        return !(!test && !(UnityEngine.Time.time >= lastInterstitialTime + minInterstitialTime)) && GameAdManager.IsVendorReady();
+    }
+
+    /// <summary>
+    /// Returns true whenever the interval and readiness checks pass, even if no vendor shows
+    /// anything in the end.
+    /// </summary>
+    public static bool ShowFullScreen()
+    {
+        float h = -1000f;
+        DevConsole.Log(((string)"GameAdManager: ShowFullScreen"));
+        if (!GameAdManager.CanShowNextFullScreenAd()) 
+        {
+            return false;
+        }
+        if (Platform.pelviTo) 
+        {
+            return false;
+        }
+        // The time is stamped before showing, so the interval counts from the attempt. The cast
+        // drops the fraction.
+        lastInterstitialTime = ((int)UnityEngine.Time.time);
+        int rand = UnityEngine.Random.Range(((int)0), ((int)100));
+        DevConsole.Log("GameAdManager: Amazon IsInterstitialReady: " + (AmazonAds.current == null ? (object)AmazonAds.current : (object)AmazonAds.current.IsInterstitialReady()) + " rand: " + rand + " chance: " + (AmazonAds.current == null ? (object)"none" : (object)AmazonAds.current.interstitialChancePercent));
+        // Amazon goes first only when rand is below its chance percent. Otherwise the order is
+        // AppLovin, then AdMob, then Amazon regardless of chance.
+        if (AmazonAds.current != null && AmazonAds.current.IsInterstitialReady() && rand < AmazonAds.current.interstitialChancePercent) 
+        {
+            DevConsole.Log(((string)"GameAdManager: -> AmazonAds"));
+            AmazonAds.current.ShowInterstitials();
+        }
+        else if (AppLovin.HasPreloadedInterstitial()) 
+        {
+            DevConsole.Log(((string)"GameAdManager: -> AppLovin"));
+            AppLovin.ShowInterstitial();
+        }
+        else if (AdMobController.Instance != null && AdMobController.Instance.IsInterstitialReady()) 
+        {
+            DevConsole.Log(((string)"GameAdManager: -> AdMob"));
+            AdMobController.Instance.DisplayInterstitial();
+        }
+        else if (AmazonAds.current != null && AmazonAds.current.IsInterstitialReady()) 
+        {
+            DevConsole.Log(((string)"GameAdManager: -> AmazonAds"));
+            AmazonAds.current.ShowInterstitials();
+        }
+        else
+        {
+            // -1000 puts the stamp far back, so the next call passes the interval check at once:
+            // -1000 + 120 is below any Time.time.
+            lastInterstitialTime = ((int)h);
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// bannerVisible makes repeated hides no-ops. Each real hide asks Amazon for an interstitial if
+    /// it has none ready.
+    /// </summary>
+    public static void HideBanner()
+    {
+        DevConsole.Log(((string)"GameAdManager.HideBanner"));
+        if (!(bannerVisible)) 
+        {
+            DevConsole.Log(((string)" -> already hidden"));
+            return;
+        }
+        bannerVisible = false;
+        if (AdMobController.Instance != null) 
+        {
+            AdMobController.Instance.HideBanner(((string)"banner1"));
+        }
+        if (AmazonAds.current != null && !AmazonAds.current.IsInterstitialReady()) 
+        {
+            DevConsole.Log(((string)"GameAdManager: HideBanner -> AmazonAds RequestInterstitials"));
+            AmazonAds.current.RequestInterstitials();
+        }
+    }
+
+    public static void ShowBanner()
+    {
+        DevConsole.Log(((string)"GameAdManager.ShowBaner"));
+        if (bannerVisible) 
+        {
+            DevConsole.Log(((string)" -> already visible"));
+            return;
+        }
+        if (Platform.pelviTo) 
+        {
+            return;
+        }
+        // bannerVisible is set even when ads are off or AdMob is absent. A later HideBanner still
+        // runs its hide path.
+        if (!UnityEngine.PlayerPrefs.HasKey(((string)"Upgrade170"))) 
+        {
+            bannerVisible = true;
+            // AreAdActive can write purchase keys as a side effect.
+            if (GameAdManager.AreAdActive() && AdMobController.Instance != null) 
+            {
+                AdMobController.Instance.DisplayBanner(((string)"banner1"));
+            }
+        }
+    }
+
+    public static bool IsVideoReady()
+    {
+        return false;
+    }
+
+    public static void StartVideo()
+    {
+    }
+
+    public virtual void Main()
+    {
+    }
+} // class GameAdManager

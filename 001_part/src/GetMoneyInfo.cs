@@ -1,0 +1,40 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Boo.Lang;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class GetMoneyInfo : UnityEngine.MonoBehaviour
+{
+
+    public virtual void Start()
+    {
+        this.StartCoroutine_Auto(Idle());
+    }
+
+    /// <summary>
+    /// Refreshes the TextMesh on this object once per second. GameAdManager.IsVideoReady returns
+    /// false, so each tick clears the label.
+    /// </summary>
+    public virtual IEnumerator Idle()
+    {
+        while (true)
+        {
+            if (GameAdManager.IsVideoReady()) 
+            {
+                this.GetComponent<TextMesh>().text = Trl.Get(((string)"tGetMoneyInfo")) + "$2000";
+            }
+            else
+            {
+                this.GetComponent<TextMesh>().text = ((string)System.String.Empty);
+            }
+            yield return ((object)(new WaitForSeconds(1)));
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+} // class GetMoneyInfo

@@ -1,0 +1,38 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Boo.Lang;
+using UnityEngine;
+
+[Serializable]
+public class Loading : UnityEngine.MonoBehaviour
+{
+    public bool exitApp = false;
+
+    /// <summary>
+    /// The half-second wait lets the message show before quitting or loading.
+    /// </summary>
+    public virtual IEnumerator Start()
+    {
+        if (exitApp) 
+        {
+            this.GetComponent<TextMesh>().text = ((string)"Exiting...");
+        }
+        else
+        {
+            this.GetComponent<TextMesh>().text = Trl.Get(((string)"tLoading")) + GameAdManager.GetVendorName();
+        }
+        yield return ((object)(new WaitForSeconds(0.5f)));
+        if (exitApp) 
+        {
+            UnityEngine.Application.Quit();
+            yield break;
+        }
+        // The caller must store the scene name under sceneToLoad before this scene loads.
+        UnityEngine.Application.LoadLevel(UnityEngine.PlayerPrefs.GetString(((string)"sceneToLoad")));
+    }
+
+    public virtual void Main()
+    {
+    }
+} // class Loading

@@ -1,0 +1,25 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+
+[Serializable]
+public class LookAtObject : UnityEngine.MonoBehaviour
+{
+    public Transform obj;
+
+    public virtual void Start()
+    {
+    }
+
+    /// <summary>
+    /// Turns to face obj every frame; obj must be assigned.
+    /// </summary>
+    public virtual void Update()
+    {
+        ((Component)(((Component)this))).transform.LookAt(obj);
+    }
+
+    public virtual void Main()
+    {
+    }
+} // class LookAtObject
