@@ -13,6 +13,11 @@ public class CloudSave_Game : CloudSave_GameInterface {
 		return Trl.GetLanguage();
 	}
 	
+	public override string TranslateText(string trl)
+	{
+		return Trl.Get(trl);
+	}
+	
 	public override string GetGameID()
 	{
 		return "ZombieDefense";

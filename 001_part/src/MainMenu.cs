@@ -135,8 +135,8 @@ public class MainMenu : UnityEngine.MonoBehaviour
         }
         // Only text objects already in the scene get relabelled; later ones must translate
         // themselves.
-        co[] textLabels = (GameObject.FindObjectsOfType(typeof(co)) as co[]);
-        foreach (co label in textLabels)
+        Button[] textLabels = (GameObject.FindObjectsOfType(typeof(Button)) as Button[]);
+        foreach (Button label in textLabels)
         {
             label.Translate();
         }

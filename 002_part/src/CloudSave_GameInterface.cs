@@ -91,7 +91,8 @@ public class CloudSave_GameInterface : MonoBehaviour
         Equal,
         Better,
         Worse,
-        Conflict
+        Conflict,
+        eSameSave = Equal, eSave1Better = Better, eSave2Better = Worse, eSaveIsDiff = Conflict
     }
     public virtual CompareSaveResult CompareSave(string save1, string save2)
     {
@@ -112,7 +113,8 @@ public class CloudSave_GameInterface : MonoBehaviour
     }
 
     public enum SoundType {
-        ClickButton
+        ClickButton,
+        eDingSound = ClickButton
     }
     public virtual void PlaySound(SoundType sndType)
     {

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DevConsole : MonoBehaviour
+{
+	public static void Log(string s)
+	{
+		Debug.Log(s);
+	}
+}
