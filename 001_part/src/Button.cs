@@ -70,6 +70,7 @@ public class Button : MonoBehaviour
 	
 	void Start ()
 	{
+		Translate();
 	}
 	
 	string baseText;

@@ -183,7 +183,7 @@ namespace UnityEngine
 	}
 
 	// Positions add up along the parents; rotation and scale stay local.
-	public class Transform : Component
+	public class Transform : Component, IEnumerable
 	{
 		Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
@@ -203,6 +203,7 @@ namespace UnityEngine
 				position = world;
 			}
 		}
+		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public Vector3 position
 		{

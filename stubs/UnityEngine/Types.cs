@@ -52,6 +52,8 @@ namespace UnityEngine
 	{
 		public const float Rad2Deg = 57.29578f;
 		public static float Max(float a, float b) { return Math.Max(a, b); }
+		public static float Min(float a, float b) { return Math.Min(a, b); }
+		public static float MoveTowards(float current, float target, float maxDelta) { return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta; }
 		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static float Clamp(float v, float min, float max) { return Math.Min(Math.Max(v, min), max); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
