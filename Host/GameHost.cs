@@ -69,7 +69,7 @@ public class GameHost
 				Press(go, new Vector2(0, 0));
 				break;
 			case "drag":
-				Press(null, new Vector2(float.Parse(args[0], CultureInfo.InvariantCulture), float.Parse(args[1], CultureInfo.InvariantCulture)));
+				Press(args.Length > 2 ? Find(args[2]) : null, new Vector2(float.Parse(args[0], CultureInfo.InvariantCulture), float.Parse(args[1], CultureInfo.InvariantCulture)));
 				break;
 			case "zoom":
 				Input.scroll = float.Parse(arg, CultureInfo.InvariantCulture);
@@ -99,12 +99,12 @@ public class GameHost
 				Application.Quit();
 				break;
 			default:
-				return "commands: tap NAME, key KEYCODE, drag DX DY, zoom V, type NAME TEXT, wait SECONDS, load SCENE, show, quit\n";
+				return "commands: tap NAME, key KEYCODE, drag DX DY [NAME], zoom V, type NAME TEXT, wait SECONDS, load SCENE, show, quit\n";
 		}
 		return string.Empty;
 	}
 
-	// A touch on an object, or a drag across the screen in ten frames; then the release.
+	// A touch on an object, or a drag across the screen (from an object) in ten frames; then the release.
 	void Press(GameObject target, Vector2 move)
 	{
 		Input.target = target;
