@@ -6,6 +6,5 @@ public static partial class Scenes {
  static void LanguageSelect(){}
  static void Upgrades(){}
  static void Shop(){}
- static void Ads(GameHost h){}
 }
 public class MUI_Fade : MonoBehaviour {}

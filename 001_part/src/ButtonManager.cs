@@ -12,15 +12,15 @@ public class ButtonManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Only h buttons are made, laid out in rows of w; w must be nonzero. For w=3, index 4 sits at
+	/// Makes the w x h grid, laid out in rows of w; w must be nonzero. For w=3, index 4 sits at
 	/// column 1, row 1.
 	/// </summary>
 	public void Generate (Vector3 pos, Vector2 delta, int w, int h, GameObject prefab)
 	{
-		buttonGO=new GameObject[h];
-		button=new Button[h];
+		buttonGO=new GameObject[w*h];
+		button=new Button[w*h];
 		
-		for(int i=0; i<h; i++)
+		for(int i=0; i<w*h; i++)
 		{
 			int x=i%w;
 			int y=i/w;

@@ -176,12 +176,10 @@ public class DailyReward : MonoBehaviour
 			{
 				s+="\n\n"+Trl.Get ("tuDailyRewardBonus")+"\n         "+row+" x $500 = "+Format.Cash(row*500);
 				cash+=row*500;
-				// The bonus line shows 3x row x 500 but 5x is added; row 2 shows $3,000 and adds
-				// 5000.
 				if(day == 1 && month == 6 && row > 0)	//igs bonus
 				{
 					s+="\nSpecial Bonus: "+Format.Cash(3*(row*500));
-					cash+=(5*(row*500));
+					cash+=(3*(row*500));
 				}
 				s+="\n\n"+Trl.Get ("tuDailyRewardTotal")+"  "+Format.Cash(cash);
 			}

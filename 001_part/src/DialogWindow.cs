@@ -17,7 +17,7 @@ public class DialogWindow : MonoBehaviour
 		textDMesh = (TextMesh)transform.Find("TextD").GetComponent (typeof(TextMesh));		
 		
 		buttons.SetActive(true);
-		// Starts hidden; Setup fills it and sets the parent's position.
+		// Starts hidden; Setup fills and shows it and sets the parent's position.
 		gameObject.SetActive(false);
 	}
 	
@@ -43,6 +43,7 @@ public class DialogWindow : MonoBehaviour
 		button.gameObject.SetActive(true);
 		button.SetText(buttonText);
 		button.SetParentFunParam(buttonGO,fun,param);
+		gameObject.SetActive(true);
 	}
 	
 	public void DisableStart ()

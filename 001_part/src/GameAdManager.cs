@@ -13,6 +13,7 @@ using UnityScript.Lang;
 public class GameAdManager : UnityEngine.MonoBehaviour
 {
     public GameObject[] addObjects;
+    public string adsDataUrl = "http://ads.example/ZombieDefense/ADS.txt";
     [NonSerialized] public static bool startMission;
     [NonSerialized] public static bool exitGame;
     [NonSerialized] private static int appLovinCount = ((int)1);
@@ -36,7 +37,7 @@ public class GameAdManager : UnityEngine.MonoBehaviour
     public virtual IEnumerator LoadDataFromNet()
     {
         UnityEngine.Debug.Log("Start WWW request");
-        WWW www = new WWW("http://ads.example/ZombieDefense/ADS.txt");
+        WWW www = new WWW(adsDataUrl);
         yield return www;
         if (!string.IsNullOrEmpty(www.error)) 
         {
@@ -95,6 +96,7 @@ public class GameAdManager : UnityEngine.MonoBehaviour
         {
             UnityEngine.Object.DontDestroyOnLoad(addObject);
         }
+        this.StartCoroutine(LoadDataFromNet());
         AppLovin.InitializeSdk();
         yield return null;
         AppLovin.PreloadInterstitial();
