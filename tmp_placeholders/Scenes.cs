@@ -2,9 +2,5 @@
 using UnityEngine;
 public static partial class Scenes {
  static void CloudSave(){}
- static void MainMenu(){}
- static void LanguageSelect(){}
- static void Upgrades(){}
  static void Shop(){}
 }
-public class MUI_Fade : MonoBehaviour {}
