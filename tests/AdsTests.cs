@@ -25,12 +25,14 @@ public class AdsTests
 			GameObject picked = slots.Single(o => o.activeSelf);
 			Assert.Contains(picked, slots.Take(2));
 			Assert.True(AdMobController.Instance.bannerShown);
-			game.Do("load missions", "wait 1");
+			game.Do("load mainmenu", "wait 1");
 			Assert.True(picked.activeInHierarchy && game.host.Find("GameAdManager"));
 			Assert.Equal(1, slots.Count(o => o));
 			// As a mission script would at its end.
 			Assert.True(GameAdManager.ShowFullScreen());
 			Assert.Equal(new[] { "AppLovin" }, Shown(game));
+			game.Do("tap Exit");
+			Assert.False(AdMobController.Instance.bannerShown);
 		}
 	}
 
@@ -76,29 +78,23 @@ public class AdsTests
 		}
 	}
 
-	// Amazon goes first when its roll is below its chance, else after AppLovin and AdMob.
-	[Fact]
-	public void AmazonGoesFirstOnlyByItsChance()
+	// The main menu's cloud button hides the banner, which asks Amazon for an interstitial. Amazon
+	// goes first when its roll is below its chance, else after AppLovin and AdMob.
+	[Theory]
+	[InlineData(100, "AmazonAds AppLovin AdMob")]
+	[InlineData(0, "AppLovin AdMob AmazonAds")]
+	public void AmazonGoesFirstOnlyByItsChance(int chance, string order)
 	{
 		using (var game = new TestGame())
 		{
 			game.Start();
-			// The ad object that Amazon builds pick, beside the one picked here.
+			// The ad object that Amazon builds pick, kept beside the one picked here.
 			Slots(game)[3].SetActive(true);
-			game.Do("wait 2");
-			AmazonAds.current.interstitialChancePercent = 100;
-			// The main menu's cloud and exit buttons hide the banner, which asks Amazon for an ad.
-			GameAdManager.HideBanner();
-			GameAdManager.ShowFullScreen();
-			AmazonAds.current.interstitialChancePercent = 0;
-			GameAdManager.ShowBanner();
-			GameAdManager.HideBanner();
-			for (int i = 0; i < 3; i++)
-			{
-				game.Do("wait 121");
-				GameAdManager.ShowFullScreen();
-			}
-			Assert.Equal(new[] { "AmazonAds", "AppLovin", "AdMob", "AmazonAds" }, Shown(game));
+			Object.DontDestroyOnLoad(Slots(game)[3]);
+			AmazonAds.current.interstitialChancePercent = chance;
+			game.Do("wait 2", "load mainmenu", "tap Cloud");
+			for (int i = 0; i < 3; i++, game.Do("wait 121")) GameAdManager.ShowFullScreen();
+			Assert.Equal(order, string.Join(" ", Shown(game)));
 		}
 	}
 
