@@ -3,5 +3,4 @@ using UnityEngine;
 public static partial class Scenes {
  static void CloudSave(){}
  static void Shop(){}
- static void Ads(GameHost h){}
 }
