@@ -5,7 +5,6 @@ public static partial class Scenes {
  static void MainMenu(){}
  static void LanguageSelect(){}
  static void Upgrades(){}
- static void Shop(){}
  static void Ads(GameHost h){}
 }
 public class MUI_Fade : MonoBehaviour {}

@@ -605,6 +605,9 @@ public class ShopManagerReign : MonoBehaviour
 		Debug.Log("ReignBuyAppCallback: " + inAppID + " Success: " + succeeded + " Index: " + appIndex + " receipt: " + receipt);
 		
 		if (succeeded)
+		{
+			PlayerPrefs.SetString("LastPurchaseDate", DateTime.Now.ToString("s"));
 			ProcessPurchase(inAppID);
+		}
 	}
 }
