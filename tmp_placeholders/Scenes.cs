@@ -2,5 +2,4 @@
 using UnityEngine;
 public static partial class Scenes {
  static void CloudSave(){}
- static void Shop(){}
 }
