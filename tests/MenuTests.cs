@@ -149,7 +149,7 @@ public class MenuTests
 			game.Do("load shop", "wait 2", "key Escape", "wait 1");
 			Assert.Equal("mainmenu", Application.loadedLevelName);
 			Assert.True(Find("Main Camera/Screen_Upgrades").activeSelf);
-			Assert.False(Find("Main Camera/Screen_Main").activeSelf);
+			Assert.False(Find("Main Camera").transform.Find("Screen_Main").gameObject.activeSelf);
 		}
 	}
 

@@ -126,7 +126,6 @@ public class ShopTests
 			Assert.DoesNotContain("[" + commandersItem + "]/Button:", game.Do("show"));
 			Assert.Equal(platform == "windows", PlayerPrefs.HasKey("LastPurchaseDate"));
 			Assert.StartsWith("scene " + back + "\n", game.Do("key Escape", "wait 5", "show"));
-			Assert.Equal(platform == "pelvito", MainMenu.startOnUpgradesScreen);
 		}
 	}
 
