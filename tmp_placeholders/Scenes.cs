@@ -1,7 +1,6 @@
 // PLACEHOLDER scenes
 using UnityEngine;
 public static partial class Scenes {
- static void CloudSave(){}
  static void Shop(){}
  static void Ads(GameHost h){}
 }

@@ -142,8 +142,34 @@ public class CloudSave_ServerCoroutine : MonoBehaviour
         return CloudSave_GameInterface.instance.GetSaveName();
     }
 
+    /* posts the request with the game's ids; answer gets what follows <OK>, or null once the error is reported */
+    protected IEnumerator Post(string action, params string[] fields)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("action", action);
+        form.AddField("game", GetGameID());
+        form.AddField("version", GetGameVersion());
+        form.AddField("extversion", GetExtGameVersion());
+        form.AddField("savename", GetSaveName());
+        form.AddField("session", CloudSave_UserSession.session_id);
+        for (int i = 0; i < fields.Length; i += 2) {
+            form.AddField(fields[i], fields[i + 1]);
+        }
+        WWW www = new WWW(CloudSave_Config.URLtoServer, form);
+        yield return www;
+        answer = null;
+        if (!string.IsNullOrEmpty(www.error)) {
+            InfoMessage("tCloudErrorConnection");
+        } else if (www.text.StartsWith("<OK>")) {
+            answer = www.text.Substring(4);
+        } else {
+            InfoMessage(www.text);
+        }
+    }
+
 
 
     protected CloudSave_CoroutineCallback callback;
     protected bool isRunning;
+    protected string answer;
 }
