@@ -1,7 +1,8 @@
 using System.Collections;
 using UnityEngine;
 
-public class CloudSave_ServerCoroutine_Login : CloudSave_ServerCoroutine
+/* a login answers the account's stored save, as a load does */
+public class CloudSave_ServerCoroutine_Login : CloudSave_ServerCoroutine_LoadGameSave
 {
     protected bool register;
     protected string email;
@@ -33,20 +34,5 @@ public class CloudSave_ServerCoroutine_Login : CloudSave_ServerCoroutine
         }
         session.Destroy();
         CallOnEnd();
-    }
-
-    public override bool GetResult()
-    {
-        return answer != null;
-    }
-
-    public bool GetLoadSaveResult()
-    {
-        return !string.IsNullOrEmpty(answer);
-    }
-
-    public string GetLoadedSave()
-    {
-        return answer;
     }
 }
