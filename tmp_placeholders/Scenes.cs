@@ -1,5 +1,0 @@
-// PLACEHOLDER scenes
-using UnityEngine;
-public static partial class Scenes {
- static void CloudSave(){}
-}
