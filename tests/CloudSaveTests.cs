@@ -9,7 +9,7 @@ using Result = CloudSave_GameInterface.CompareSaveResult;
 public class CloudSaveTests
 {
 	const string status = "Main Camera/Screen_Main/Normal/Cloud_Status_Text";
-	const string save = "Cash=5000;Upgrade110=1;";
+	const string save = "Cash=5000;Upgrade120=1;";
 
 	// First start of a player with progress: registers a@b.cz and lands on the main menu.
 	static TestGame Registered()
@@ -17,7 +17,7 @@ public class CloudSaveTests
 		var game = new TestGame();
 		PlayerPrefs.SetString("Language", "EN");
 		PlayerPrefs.SetInt("Cash", 5000);
-		PlayerPrefs.SetInt("Upgrade110", 1);
+		PlayerPrefs.SetInt("Upgrade120", 1);
 		game.Start();
 		game.Do("tap Register", "type Email a@b.cz", "type Password secret", "tap OK", "wait 1");
 		return game;
@@ -66,7 +66,7 @@ public class CloudSaveTests
 			PlayerPrefs.SetInt("Cash", 9000);
 			game.Restart();
 			game.Do("wait 1");
-			Assert.Equal("Cash=9000;Upgrade110=1;", Stored(game));
+			Assert.Equal("Cash=9000;Upgrade120=1;", Stored(game));
 			Assert.Equal("Logged in as a@b.cz", Status(game));
 		}
 	}
@@ -81,7 +81,7 @@ public class CloudSaveTests
 			string shown = game.Do("tap Store", "wait 0.2", "show");
 			Assert.Contains("Screen_Menu/Message: Your save is stored in the cloud", shown);
 			Assert.Contains("Screen_Menu/CloudSave: Cloud | $7,000 | 1 | 0 | 0 | $0", shown);
-			Assert.Equal("Cash=7000;Upgrade110=1;", Stored(game));
+			Assert.Equal("Cash=7000;Upgrade120=1;", Stored(game));
 
 			PlayerPrefs.SetInt("Cash", 100);
 			Assert.Contains("Screen_Menu/LocalSave: This device | $7,000", game.Do("tap Load", "wait 0.2", "show"));
@@ -139,12 +139,12 @@ public class CloudSaveTests
 	public void SavesCompareByCashUpgradesMissionsStarsAndScore()
 	{
 		var cloud = new CloudSave_Game();
-		string played = "Cash=5000;Upgrade110=1;MissionStars0=3;MissionScore0=900;MissionStars1=1;MissionScore1=200;";
+		string played = "Cash=5000;Upgrade120=1;MissionStars0=3;MissionScore0=900;MissionStars1=1;MissionScore1=200;";
 		Assert.Equal("$5,000\n1\n2\n4\n$1,100", cloud.GetSavePreview(played));
-		Assert.Equal(Result.Better, cloud.CompareSave("Cash=6000;Upgrade110=1;MissionStars0=3;MissionScore0=900;MissionStars1=1;MissionScore1=200;", played));
-		Assert.Equal(Result.Worse, cloud.CompareSave("Cash=5000;Upgrade110=1;MissionStars0=3;MissionScore0=900;", played));
-		Assert.Equal(Result.Conflict, cloud.CompareSave("Cash=9000;Upgrade110=1;MissionStars0=3;MissionScore0=900;", played));
-		Assert.Equal(Result.Conflict, cloud.CompareSave("Cash=9000;Upgrade110=1;Upgrade170=1;" + played.Substring(23), played));
+		Assert.Equal(Result.Better, cloud.CompareSave("Cash=6000;Upgrade120=1;MissionStars0=3;MissionScore0=900;MissionStars1=1;MissionScore1=200;", played));
+		Assert.Equal(Result.Worse, cloud.CompareSave("Cash=5000;Upgrade120=1;MissionStars0=3;MissionScore0=900;", played));
+		Assert.Equal(Result.Conflict, cloud.CompareSave("Cash=9000;Upgrade120=1;MissionStars0=3;MissionScore0=900;", played));
+		Assert.Equal(Result.Conflict, cloud.CompareSave("Cash=9000;Upgrade120=1;Upgrade170=1;" + played.Substring(23), played));
 		Assert.Equal(Result.Worse, cloud.CompareSave(string.Empty, played));
 	}
 
@@ -156,10 +156,10 @@ public class CloudSaveTests
 			PlayerPrefs.SetInt("Cash", 100);
 			PlayerPrefs.SetInt("Upgrade243", 1);
 			PlayerPrefs.SetString("Language", "EN");
-			SaveLoad.ApplyLoadString("Cash=5000;shopMapPack1=173;Upgrade110=1;MissionStars4=2;MissionScore4=350;");
+			SaveLoad.ApplyLoadString("Cash=5000;shopMapPack1=173;Upgrade120=1;MissionStars4=2;MissionScore4=350;");
 			Assert.False(PlayerPrefs.HasKey("Upgrade243"));
 			Assert.Equal("EN", PlayerPrefs.GetString("Language"));
-			Assert.Equal("Cash=5000;shopMapPack1=173;Upgrade110=1;MissionStars4=2;MissionScore4=350;", SaveLoad.CreateSaveString());
+			Assert.Equal("Cash=5000;shopMapPack1=173;Upgrade120=1;MissionStars4=2;MissionScore4=350;", SaveLoad.CreateSaveString());
 		}
 	}
 }

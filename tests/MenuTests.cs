@@ -44,7 +44,7 @@ public class MenuTests
 		using (var game = Server("EN,English,1101;PL,Polski,1300", "tPlay=Fight"))
 		{
 			game.Start();
-			game.Do("load mainmenu", "wait 0.5");
+			game.Do("wait 0.5", "load mainmenu", "wait 0.5");
 			Assert.Contains("button Main Camera/Screen_Main/Play: Fight", game.Do("show"));
 			Assert.Equal(1101, PlayerPrefs.GetInt("LanVersionEN"));
 		}
