@@ -24,7 +24,7 @@ public static partial class Scenes
 		GameObject wait = Text("Wait", null, Trl.Get("tLoading")).gameObject;
 		GameObject checking = Make("LongEnding", null);
 		TextMesh checkingText = Text("Text", checking.transform, string.Empty);
-		Button switchShop = Button("SwitchShop", null, Trl.Get("tSwitchShopGoogle"), camera, "SwitchShopType");
+		Button switchShop = Button("SwitchShop", null, "tSwitchShopGoogle", camera, "SwitchShopType");
 		switchShop.gameObject.SetActive(false);
 		if (Platform.win)
 		{
