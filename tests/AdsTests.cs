@@ -65,8 +65,8 @@ public class AdsTests
 	{
 		using (var game = new TestGame())
 		{
-			Directory.CreateDirectory(Path.Combine(game.ServerDir, "ZombieDefense"));
-			if (settings != null) File.WriteAllText(Path.Combine(game.ServerDir, "ZombieDefense", "ADS.txt"), settings);
+			string file = game.ServedFile(new GameAdManager().adsDataUrl);
+			if (settings != null) File.WriteAllText(file, settings);
 			game.Start();
 			game.Do("wait 2");
 			Assert.True(GameAdManager.ShowFullScreen());

@@ -31,7 +31,7 @@ public class CloudSaveTests
 	static string Stored(TestGame game)
 	{
 		using (JsonDocument accounts = JsonDocument.Parse(File.ReadAllText(Path.Combine(game.ServerDir, "accounts.json"))))
-			return accounts.RootElement.GetProperty("ZombieDefense/gameplay/a@b.cz").GetProperty("Save").GetString();
+			return accounts.RootElement.GetProperty(new CloudSave_Game().GetGameID() + "/gameplay/a@b.cz").GetProperty("Save").GetString();
 	}
 
 	[Fact]

@@ -96,9 +96,9 @@ public class ComponentTests
 	{
 		using (var game = Started())
 		{
-			Directory.CreateDirectory(Path.Combine(game.ServerDir, "ZombieDefense"));
-			File.WriteAllText(Path.Combine(game.ServerDir, "ZombieDefense", "hello.txt"), "Hello");
-			string url = game.host.Local("http://games.example/ZombieDefense/hello.txt");
+			string served = new TranslateUpdater().serverUrl + "/hello.txt";
+			File.WriteAllText(game.ServedFile(served), "Hello");
+			string url = game.host.Local(served);
 			TextMesh text = null;
 			Engine.Build(() =>
 			{

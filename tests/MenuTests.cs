@@ -32,9 +32,9 @@ public class MenuTests
 	static TestGame Server(string languages, string locEN)
 	{
 		var game = new TestGame();
-		Directory.CreateDirectory(Path.Combine(game.ServerDir, "ZombieDefense"));
-		File.WriteAllText(Path.Combine(game.ServerDir, "ZombieDefense", "languages.txt"), languages);
-		File.WriteAllText(Path.Combine(game.ServerDir, "ZombieDefense", "locEN.txt"), locEN);
+		string url = new TranslateUpdater().serverUrl;
+		File.WriteAllText(game.ServedFile(url + "/languages.txt"), languages);
+		File.WriteAllText(game.ServedFile(url + "/locEN.txt"), locEN);
 		return game;
 	}
 

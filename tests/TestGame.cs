@@ -28,6 +28,14 @@ public sealed class TestGame : IDisposable
 
 	public string ServerDir { get { return Path.Combine(dir, "server"); } }
 
+	// Where the server stand-in keeps the file of an address that the code names; its folder is made.
+	public string ServedFile(string url)
+	{
+		string path = Path.Combine(ServerDir, new Uri(url).AbsolutePath.TrimStart('/'));
+		Directory.CreateDirectory(Path.GetDirectoryName(path));
+		return path;
+	}
+
 	static List<KeyValuePair<FieldInfo, object>> first;
 
 	static void Fresh()
