@@ -9,8 +9,9 @@ public class ComponentTests
 	// Takes the message that a button sends.
 	public class Receiver : MonoBehaviour
 	{
-		public int got = -1, count;
+		public int got = -1, count, fadeOuts;
 		void OnOK(int param) { got = param; count++; }
+		void FadeOut(float seconds) { fadeOuts++; }
 	}
 
 	static TestGame Started(string platform = "googleplay")
@@ -28,10 +29,11 @@ public class ComponentTests
 		{
 			GameObject camera = null, buttons = null;
 			DialogWindow dialog = null;
-			Receiver receiver = null;
+			Receiver receiver = null, fades = null;
 			Engine.Build(() =>
 			{
 				camera = Scenes.Camera();
+				fades = camera.AddComponent<Receiver>();
 				camera.transform.position = new Vector3(5, 7, -10);
 				GameObject go = Scenes.Make("Dialog", camera.transform);
 				Scenes.Button("ButtonOK", go.transform, string.Empty, null, string.Empty);
@@ -54,8 +56,10 @@ public class ComponentTests
 			Assert.Equal(new Vector3(0, 50, -10), camera.transform.position);
 			game.Do("tap ButtonOK");
 			Assert.Equal(4, receiver.got);
-			game.Do("key Escape", "tap ButtonOK");
+			// Escape held for three frames hides it once.
+			game.Do("key Escape", "key Escape", "key Escape", "tap ButtonOK");
 			Assert.True(Button.locked);
+			Assert.Equal(1, fades.fadeOuts);
 			Assert.Equal(1, receiver.count);
 			game.Do("wait 0.5");
 			Assert.DoesNotContain("Dialog", game.Do("show"));

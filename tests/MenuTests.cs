@@ -96,6 +96,11 @@ public class MenuTests
 			Assert.Equal("Gold difficulty: tougher zombies, more cash", Find("DifficultyText").GetComponent<TextMesh>().text);
 			game.Do("tap MainMenu", "wait 0.5");
 			Assert.Equal("mainmenu", Application.loadedLevelName);
+			// The 3D setting tilts the camera and the upgrade buttons.
+			PlayerPrefs.SetFloat("MUI_data7", 1);
+			game.Do("tap Upgrades", "wait 0.5");
+			Assert.Equal(335, Find("Main Camera").transform.localEulerAngles.x);
+			Assert.Equal(335, Find("Upgrade110").transform.localEulerAngles.x);
 		}
 	}
 

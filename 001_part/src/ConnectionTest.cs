@@ -4,7 +4,7 @@ using System.Collections;
 
 /// <summary>
 /// Shows the connection target on this object's TextMesh, then replaces it with the downloaded
-/// response body.
+/// response body, or with the error when the connection fails.
 /// </summary>
 [Serializable]
 public class ConnectionTest : MonoBehaviour
@@ -22,6 +22,6 @@ public class ConnectionTest : MonoBehaviour
 		tm.text = (("Connecting to: " + url) as string);
 		WWW www = new WWW(url);
 		yield return www;
-		tm.text = www.text;
+		tm.text = string.IsNullOrEmpty(www.error) ? www.text : www.error;
 	}
 }

@@ -142,13 +142,13 @@ public class DailyReward : MonoBehaviour
 			int lastDay=PlayerPrefs.GetInt ("LastPlayedD");
 			row=PlayerPrefs.GetInt ("LastPlayedRow");
 			
-			// Day gaps crossing a month boundary are only treated as consecutive when today is the
-			// 1st, whatever the last day was.
+			// Crossing a month boundary is consecutive only when today is the 1st and the last day
+			// played was yesterday, the last day of the month before.
 			if(day - lastDay == 1 && month == lastMonth)	//next day of row
 			{
 				rewardType = 2;
 			}
-			else if(month != lastMonth && day == 1)		//next month
+			else if(month != lastMonth && day == 1 && lastMonth == System.DateTime.Now.AddDays(-1).Month && lastDay == System.DateTime.Now.AddDays(-1).Day)		//next month
 			{
 				rewardType = 2;
 			}

@@ -69,8 +69,8 @@ public class DialogWindow : MonoBehaviour
 	
 	void Update ()
 	{
-		// GetKey is true every held frame, so holding Escape starts Hide more than once.
-		if(Input.GetKey(KeyCode.Escape))
+		// GetKeyDown is true only on the frame the key goes down, so holding Escape starts Hide once.
+		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			StartCoroutine(Hide());
 		}

@@ -71,11 +71,6 @@ public void Switch2D3D ()
 		angles.x = menuX2;
 		transform.localEulerAngles = angles;
 		}
-		
-	int menuX3 = 0;
-	angles = transform.localEulerAngles;
-	angles.x = menuX3;
-	transform.localEulerAngles = angles;
 	
 	UpdateButtons();
 	}

@@ -68,8 +68,8 @@ public class TranslateUpdater : MonoBehaviour
 		}
 		Debug.Log((("Download languages succeded: " + www.text) as string));
 		// Expects entries like "EN,English,1200;DE,Deutsch,1100"; each entry needs three comma
-		// fields with an integer version.
-		string[] languageList = www.text.Split(";"[0]);
+		// fields with an integer version; a trailing ';' adds no entry.
+		string[] languageList = www.text.Split(new char[] {";"[0]}, StringSplitOptions.RemoveEmptyEntries);
 		versions = new LanguageVersionData[((Array) languageList).Length];
 		for (int i = 0; i < ((Array) languageList).Length; i++)
 		{

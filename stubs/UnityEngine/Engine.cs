@@ -77,6 +77,7 @@ namespace UnityEngine
 			}
 			coroutines.RemoveAll(co => co.done);
 			EndFrame();
+			Input.held = new HashSet<KeyCode>(Input.keys);
 			Input.keys.Clear();
 			Input.scroll = 0;
 		}

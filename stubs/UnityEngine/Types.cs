@@ -74,10 +74,11 @@ namespace UnityEngine
 
 	public enum KeyCode { None, Escape, Return, Space, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
 
-	// The host sets the keys pressed in a frame, the pointer and what it touches, and the wheel.
+	// The host sets the keys pressed in a frame, the pointer and what it touches, and the wheel. A key
+	// pressed in the frame before too is held: GetKeyDown is true only on its first frame.
 	public static class Input
 	{
-		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), held = new HashSet<KeyCode>();
 		internal static bool mouseDown;
 		internal static GameObject target;
 		internal static float scroll;
@@ -86,12 +87,13 @@ namespace UnityEngine
 		internal static void Clear()
 		{
 			keys.Clear();
+			held.Clear();
 			mouseDown = false;
 			target = null;
 			scroll = 0;
 		}
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !held.Contains(key); }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseDown; }
 		public static float GetAxis(string axis) { return axis == "Mouse ScrollWheel" ? scroll : 0; }
 	}
