@@ -80,7 +80,7 @@ public class CloudSave_Game : CloudSave_GameInterface {
 					{
 						// Other menu screens are hidden first so the dialog is not drawn over
 						// them.
-						mui.SendMessage ("MUISetupHideAll", (object)1, SendMessageOptions.DontRequireReceiver);
+						mui.SendMessage ("MUISetupHideAll", 1, SendMessageOptions.DontRequireReceiver);
 					}
 					
 					t.gameObject.SetActive (true);

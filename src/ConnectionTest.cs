@@ -19,7 +19,7 @@ public class ConnectionTest : MonoBehaviour
 	public virtual IEnumerator GetText ()
 	{
 		TextMesh tm = (TextMesh)GetComponent(typeof(TextMesh));
-		tm.text = (("Connecting to: " + url) as string);
+		tm.text = "Connecting to: " + url;
 		WWW www = new WWW(url);
 		yield return www;
 		tm.text = string.IsNullOrEmpty(www.error) ? www.text : www.error;

@@ -16,13 +16,13 @@ public class GameAdManager : UnityEngine.MonoBehaviour
     public string adsDataUrl = "http://ads.example/ZombieDefense/ADS.txt";
     [NonSerialized] public static bool startMission;
     [NonSerialized] public static bool exitGame;
-    [NonSerialized] private static int appLovinCount = ((int)1);
-    [NonSerialized] private static int minInterstitialTime = ((int)120);
+    [NonSerialized] private static int appLovinCount = 1;
+    [NonSerialized] private static int minInterstitialTime = 120;
     /// <summary>
     /// Starts three intervals in the past so the first interstitial is allowed at launch. With 120
     /// this is -360, and -360 + 120 = -240 is already below Time.time.
     /// </summary>
-    [NonSerialized] private static int lastInterstitialTime = ((int)(-3 * minInterstitialTime));
+    [NonSerialized] private static int lastInterstitialTime = -3 * minInterstitialTime;
     [NonSerialized] private static bool test = false;
     [NonSerialized] private static bool showAdsOnStarMission = false;
     [NonSerialized] private static bool showAdsOnExitGame = false;
@@ -47,13 +47,13 @@ public class GameAdManager : UnityEngine.MonoBehaviour
         {
             UnityEngine.Debug.Log(www.text);
             string[] data = www.text.Split(new char[] {','});
-            if (data.Length >= ((int)7)) 
+            if (data.Length >= 7) 
             {
-                appLovinCount = int.Parse(data[((int)3)]);
+                appLovinCount = int.Parse(data[3]);
                 // Field 4 is in minutes, so "3" gives 180 seconds.
-                minInterstitialTime = int.Parse(data[((int)4)]) * ((int)60);
-                showAdsOnStarMission = data[((int)5)] == "1";
-                showAdsOnExitGame = data[((int)6)] == "1";
+                minInterstitialTime = int.Parse(data[4]) * 60;
+                showAdsOnStarMission = data[5] == "1";
+                showAdsOnExitGame = data[6] == "1";
             }
         }
     }
@@ -63,21 +63,21 @@ public class GameAdManager : UnityEngine.MonoBehaviour
         {
             // 90 of 100 rolls use slot 0, or slot 3 on Amazon when the array has at least 4
             // entries; the other 10 use slot 1. addObjects needs at least 2 entries.
-            int random = UnityEngine.Random.Range(((int)0), ((int)100));
-            if (random < ((int)90)) 
+            int random = UnityEngine.Random.Range(0, 100);
+            if (random < 90) 
             {
-                if (Platform.amazon && addObjects.Length >= ((int)4)) 
+                if (Platform.amazon && addObjects.Length >= 4) 
                 {
-                    addObject = ((GameObject)addObjects[((int)3)]);
+                    addObject = addObjects[3];
                 }
                 else
                 {
-                    addObject = ((GameObject)addObjects[((int)0)]);
+                    addObject = addObjects[0];
                 }
             }
             else
             {
-                addObject = ((GameObject)addObjects[((int)1)]);
+                addObject = addObjects[1];
             }
         }
         // With ads off, the chosen object is destroyed and no SDK is started. This manager is then
@@ -91,7 +91,7 @@ public class GameAdManager : UnityEngine.MonoBehaviour
             yield break;
         }
         // Survives scene loads together with its ad object, so the SDK objects stay alive.
-        UnityEngine.Object.DontDestroyOnLoad(((Component)(((Component)this))).gameObject);
+        UnityEngine.Object.DontDestroyOnLoad(gameObject);
         if (addObject != null) 
         {
             UnityEngine.Object.DontDestroyOnLoad(addObject);
@@ -100,13 +100,13 @@ public class GameAdManager : UnityEngine.MonoBehaviour
         AppLovin.InitializeSdk();
         yield return null;
         AppLovin.PreloadInterstitial();
-        yield return ((object)(new WaitForSeconds(1)));
+        yield return new WaitForSeconds(1);
         addObject.SetActive(true);
         yield return null;
         // The Upgrade170 key suppresses the banner here, in ShowBanner and via CheckBannerOff.
-        if (!UnityEngine.PlayerPrefs.HasKey(((string)"Upgrade170")) && AdMobController.Instance != null) 
+        if (!UnityEngine.PlayerPrefs.HasKey("Upgrade170") && AdMobController.Instance != null) 
         {
-            AdMobController.Instance.DisplayBanner(((string)"banner1"));
+            AdMobController.Instance.DisplayBanner("banner1");
             bannerVisible = true;
         }
         yield return null;
@@ -118,7 +118,7 @@ public class GameAdManager : UnityEngine.MonoBehaviour
 
     public static void CheckBannerOff()
     {
-        if (UnityEngine.PlayerPrefs.HasKey(((string)"Upgrade170"))) 
+        if (UnityEngine.PlayerPrefs.HasKey("Upgrade170")) 
         {
             GameAdManager.HideBanner();
         }
@@ -132,9 +132,9 @@ public class GameAdManager : UnityEngine.MonoBehaviour
     {
         if (!(test)) 
         {
-            return ((string)System.String.Empty);
+            return string.Empty;
         }
-        string r = ((string)"\n");
+        string r = "\n";
         if (!AppLovin.HasPreloadedInterstitial()) 
         {
             if (AdMobController.Instance == null || !AdMobController.Instance.IsInterstitialReady()) 
@@ -159,11 +159,11 @@ public class GameAdManager : UnityEngine.MonoBehaviour
         {
             return false;
         }
-        if (UnityEngine.PlayerPrefs.HasKey(((string)"shopMapPack1")) || UnityEngine.PlayerPrefs.HasKey(((string)"Upgrade110"))) 
+        if (UnityEngine.PlayerPrefs.HasKey("shopMapPack1") || UnityEngine.PlayerPrefs.HasKey("Upgrade110")) 
         {
-            UnityEngine.PlayerPrefs.SetInt(((string)"shopMapPack1"), ((int)173));
-            UnityEngine.PlayerPrefs.SetInt(((string)"Upgrade110"), ((int)1));
-            UnityEngine.PlayerPrefs.SetInt(((string)"Upgrade170"), ((int)1));
+            UnityEngine.PlayerPrefs.SetInt("shopMapPack1", 173);
+            UnityEngine.PlayerPrefs.SetInt("Upgrade110", 1);
+            UnityEngine.PlayerPrefs.SetInt("Upgrade170", 1);
             return false;
         }
         return true;
@@ -188,8 +188,7 @@ public class GameAdManager : UnityEngine.MonoBehaviour
     /// </summary>
     public static bool ShowFullScreen()
     {
-        float h = -1000f;
-        DevConsole.Log(((string)"GameAdManager: ShowFullScreen"));
+        DevConsole.Log("GameAdManager: ShowFullScreen");
         if (!GameAdManager.CanShowNextFullScreenAd()) 
         {
             return false;
@@ -200,36 +199,36 @@ public class GameAdManager : UnityEngine.MonoBehaviour
         }
         // The time is stamped before showing, so the interval counts from the attempt. The cast
         // drops the fraction.
-        lastInterstitialTime = ((int)UnityEngine.Time.time);
-        int rand = UnityEngine.Random.Range(((int)0), ((int)100));
+        lastInterstitialTime = (int)UnityEngine.Time.time;
+        int rand = UnityEngine.Random.Range(0, 100);
         DevConsole.Log("GameAdManager: Amazon IsInterstitialReady: " + (AmazonAds.current == null ? (object)AmazonAds.current : (object)AmazonAds.current.IsInterstitialReady()) + " rand: " + rand + " chance: " + (AmazonAds.current == null ? (object)"none" : (object)AmazonAds.current.interstitialChancePercent));
         // Amazon goes first only when rand is below its chance percent. Otherwise the order is
         // AppLovin, then AdMob, then Amazon regardless of chance.
         if (AmazonAds.current != null && AmazonAds.current.IsInterstitialReady() && rand < AmazonAds.current.interstitialChancePercent) 
         {
-            DevConsole.Log(((string)"GameAdManager: -> AmazonAds"));
+            DevConsole.Log("GameAdManager: -> AmazonAds");
             AmazonAds.current.ShowInterstitials();
         }
         else if (AppLovin.HasPreloadedInterstitial()) 
         {
-            DevConsole.Log(((string)"GameAdManager: -> AppLovin"));
+            DevConsole.Log("GameAdManager: -> AppLovin");
             AppLovin.ShowInterstitial();
         }
         else if (AdMobController.Instance != null && AdMobController.Instance.IsInterstitialReady()) 
         {
-            DevConsole.Log(((string)"GameAdManager: -> AdMob"));
+            DevConsole.Log("GameAdManager: -> AdMob");
             AdMobController.Instance.DisplayInterstitial();
         }
         else if (AmazonAds.current != null && AmazonAds.current.IsInterstitialReady()) 
         {
-            DevConsole.Log(((string)"GameAdManager: -> AmazonAds"));
+            DevConsole.Log("GameAdManager: -> AmazonAds");
             AmazonAds.current.ShowInterstitials();
         }
         else
         {
             // -1000 puts the stamp far back, so the next call passes the interval check at once:
             // -1000 + 120 is below any Time.time.
-            lastInterstitialTime = ((int)h);
+            lastInterstitialTime = -1000;
         }
         return true;
     }
@@ -240,30 +239,30 @@ public class GameAdManager : UnityEngine.MonoBehaviour
     /// </summary>
     public static void HideBanner()
     {
-        DevConsole.Log(((string)"GameAdManager.HideBanner"));
+        DevConsole.Log("GameAdManager.HideBanner");
         if (!(bannerVisible)) 
         {
-            DevConsole.Log(((string)" -> already hidden"));
+            DevConsole.Log(" -> already hidden");
             return;
         }
         bannerVisible = false;
         if (AdMobController.Instance != null) 
         {
-            AdMobController.Instance.HideBanner(((string)"banner1"));
+            AdMobController.Instance.HideBanner("banner1");
         }
         if (AmazonAds.current != null && !AmazonAds.current.IsInterstitialReady()) 
         {
-            DevConsole.Log(((string)"GameAdManager: HideBanner -> AmazonAds RequestInterstitials"));
+            DevConsole.Log("GameAdManager: HideBanner -> AmazonAds RequestInterstitials");
             AmazonAds.current.RequestInterstitials();
         }
     }
 
     public static void ShowBanner()
     {
-        DevConsole.Log(((string)"GameAdManager.ShowBaner"));
+        DevConsole.Log("GameAdManager.ShowBaner");
         if (bannerVisible) 
         {
-            DevConsole.Log(((string)" -> already visible"));
+            DevConsole.Log(" -> already visible");
             return;
         }
         if (Platform.pelviTo) 
@@ -272,13 +271,13 @@ public class GameAdManager : UnityEngine.MonoBehaviour
         }
         // bannerVisible is set even when ads are off or AdMob is absent. A later HideBanner still
         // runs its hide path.
-        if (!UnityEngine.PlayerPrefs.HasKey(((string)"Upgrade170"))) 
+        if (!UnityEngine.PlayerPrefs.HasKey("Upgrade170")) 
         {
             bannerVisible = true;
             // AreAdActive can write purchase keys as a side effect.
             if (GameAdManager.AreAdActive() && AdMobController.Instance != null) 
             {
-                AdMobController.Instance.DisplayBanner(((string)"banner1"));
+                AdMobController.Instance.DisplayBanner("banner1");
             }
         }
     }

@@ -14,23 +14,23 @@ public class GameAnalytics : UnityEngine.MonoBehaviour
 
     public virtual void Awake()
     {
-        DevConsole.Log(((string)"GameAnalytics Awake"));
+        DevConsole.Log("GameAnalytics Awake");
         // The first instance wins; later copies, such as from reloading the scene that holds one,
         // are destroyed.
         if (instance == null) 
         {
             instance = this;
-            UnityEngine.Object.DontDestroyOnLoad(((Component)(((Component)this))).gameObject);
+            UnityEngine.Object.DontDestroyOnLoad(gameObject);
         }
         else
         {
-            UnityEngine.Object.Destroy(((Component)(((Component)this))).gameObject);
+            UnityEngine.Object.Destroy(gameObject);
         }
     }
 
     public virtual void Start()
     {
-        AppsFlyer.setAppsFlyerKey(((string)"YOUR_APPSFLYER_DEV_KEY"));
+        AppsFlyer.setAppsFlyerKey("YOUR_APPSFLYER_DEV_KEY");
     }
 
     public virtual void Update()
@@ -46,8 +46,8 @@ public class GameAnalytics : UnityEngine.MonoBehaviour
         if (instance != null) 
         {
             DevConsole.Log("GameAnalytics TrackStartMission " + num + " " + wave);
-            instance.googleAnalytics.LogEvent(((string)"MissionStart"), System.String.Empty + num, ((string)System.String.Empty), ((long)0));
-            AppsFlyer.trackEvent(((string)"MissionStart"), System.String.Empty + num);
+            instance.googleAnalytics.LogEvent("MissionStart", string.Empty + num, string.Empty, 0);
+            AppsFlyer.trackEvent("MissionStart", string.Empty + num);
         }
     }
 
@@ -56,8 +56,8 @@ public class GameAnalytics : UnityEngine.MonoBehaviour
         if (instance != null) 
         {
             DevConsole.Log("GameAnalytics TrackWinMission " + num + " " + wave);
-            instance.googleAnalytics.LogEvent(((string)"MissionWon"), System.String.Empty + num, ((string)System.String.Empty), ((long)0));
-            AppsFlyer.trackEvent(((string)"MissionWon"), System.String.Empty + num);
+            instance.googleAnalytics.LogEvent("MissionWon", string.Empty + num, string.Empty, 0);
+            AppsFlyer.trackEvent("MissionWon", string.Empty + num);
         }
     }
 
@@ -70,8 +70,8 @@ public class GameAnalytics : UnityEngine.MonoBehaviour
         if (instance != null) 
         {
             DevConsole.Log("GameAnalytics StartPurchase " + sku);
-            instance.googleAnalytics.LogEvent(((string)"StartPurchase"), sku, ((string)System.String.Empty), ((long)0));
-            AppsFlyer.trackEvent(((string)"StartPurchase"), sku);
+            instance.googleAnalytics.LogEvent("StartPurchase", sku, string.Empty, 0);
+            AppsFlyer.trackEvent("StartPurchase", sku);
         }
     }
 
@@ -80,8 +80,8 @@ public class GameAnalytics : UnityEngine.MonoBehaviour
         if (instance != null) 
         {
             DevConsole.Log("GameAnalytics PurchaseItem " + sku);
-            instance.googleAnalytics.LogEvent(((string)"Purchased"), sku, ((string)System.String.Empty), ((long)0));
-            AppsFlyer.trackEvent(((string)"Purchased"), sku);
+            instance.googleAnalytics.LogEvent("Purchased", sku, string.Empty, 0);
+            AppsFlyer.trackEvent("Purchased", sku);
         }
     }
 

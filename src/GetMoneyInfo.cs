@@ -24,13 +24,13 @@ public class GetMoneyInfo : UnityEngine.MonoBehaviour
         {
             if (GameAdManager.IsVideoReady()) 
             {
-                this.GetComponent<TextMesh>().text = Trl.Get(((string)"tGetMoneyInfo")) + "$2000";
+                this.GetComponent<TextMesh>().text = Trl.Get("tGetMoneyInfo") + "$2000";
             }
             else
             {
-                this.GetComponent<TextMesh>().text = ((string)System.String.Empty);
+                this.GetComponent<TextMesh>().text = string.Empty;
             }
-            yield return ((object)(new WaitForSeconds(1)));
+            yield return new WaitForSeconds(1);
         }
     }
 

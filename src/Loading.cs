@@ -16,20 +16,20 @@ public class Loading : UnityEngine.MonoBehaviour
     {
         if (exitApp) 
         {
-            this.GetComponent<TextMesh>().text = ((string)"Exiting...");
+            this.GetComponent<TextMesh>().text = "Exiting...";
         }
         else
         {
-            this.GetComponent<TextMesh>().text = Trl.Get(((string)"tLoading")) + GameAdManager.GetVendorName();
+            this.GetComponent<TextMesh>().text = Trl.Get("tLoading") + GameAdManager.GetVendorName();
         }
-        yield return ((object)(new WaitForSeconds(0.5f)));
+        yield return new WaitForSeconds(0.5f);
         if (exitApp) 
         {
             UnityEngine.Application.Quit();
             yield break;
         }
         // The caller must store the scene name under sceneToLoad before this scene loads.
-        UnityEngine.Application.LoadLevel(UnityEngine.PlayerPrefs.GetString(((string)"sceneToLoad")));
+        UnityEngine.Application.LoadLevel(UnityEngine.PlayerPrefs.GetString("sceneToLoad"));
     }
 
     public virtual void Main()

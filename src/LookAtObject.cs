@@ -16,7 +16,7 @@ public class LookAtObject : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        ((Component)(((Component)this))).transform.LookAt(obj);
+        transform.LookAt(obj);
     }
 
     public virtual void Main()

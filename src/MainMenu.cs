@@ -25,25 +25,25 @@ public class MainMenu : UnityEngine.MonoBehaviour
     {
         // -1 keeps the screen from sleeping; the frame rate is capped at 30.
         UnityEngine.Screen.sleepTimeout = -1;
-        UnityEngine.Application.targetFrameRate = ((int)30);
-        this.gameObject.SendMessage(((string)"FadeIn"), ((float)0.3f));
+        UnityEngine.Application.targetFrameRate = 30;
+        this.gameObject.SendMessage("FadeIn", 0.3f);
         GameAdManager.CheckBannerOff();
         if (MainMenu.startOnUpgradesScreen) 
         {
             MainMenu.startOnUpgradesScreen = false;
-            GameObject gui = GameObject.Find(((string)"Main Camera"));
+            GameObject gui = GameObject.Find("Main Camera");
             if (gui != null) 
             {
-                Transform screen = gui.transform.Find(((string)"Screen_Upgrades"));
+                Transform screen = gui.transform.Find("Screen_Upgrades");
                 if (screen != null) 
                 {
                     {
-                        Component screenSetup = gui.GetComponent(((string)"MUI_setup_ShowHide"));
+                        Component screenSetup = gui.GetComponent("MUI_setup_ShowHide");
                         if (screenSetup != null) 
                         {
                             // Argument 2 hides the other screens before Upgrades is shown.
                             // DontRequireReceiver avoids an error when no handler exists.
-                            screenSetup.SendMessage(((string)"MUISetupHideAll"), ((int)2), SendMessageOptions.DontRequireReceiver);
+                            screenSetup.SendMessage("MUISetupHideAll", 2, SendMessageOptions.DontRequireReceiver);
                         }
                     }
                     screen.gameObject.SetActive(true);
@@ -59,7 +59,7 @@ public class MainMenu : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual IEnumerator CheckPelviToAllowedCountry()
     {
-        yield return ((object)(new WaitForSeconds(0.5f)));
+        yield return new WaitForSeconds(0.5f);
         if (!Platform.pelviTo || !Platform.pelviToGooglePlay) 
         {
             yield break;
@@ -70,21 +70,21 @@ public class MainMenu : UnityEngine.MonoBehaviour
         UnityEngine.Debug.Log("CheckPelviToAllowedCountry Utc offset: " + currentOffset);
         if (currentOffset.Hours <= -3 && currentOffset.Hours >= -9) 
         {
-            GameObject muiCamera = GameObject.Find(((string)"Main Camera"));
+            GameObject muiCamera = GameObject.Find("Main Camera");
             if (muiCamera == null) 
             {
                 yield break;
             }
-            Transform messageTransform = muiCamera.transform.Find(((string)"RestrictedTimeZoneCountryInfo"));
+            Transform messageTransform = muiCamera.transform.Find("RestrictedTimeZoneCountryInfo");
             if (messageTransform == null) 
             {
                 yield break;
             }
-            Component muiShowHide = muiCamera.GetComponent(((string)"MUI_setup_ShowHide"));
+            Component muiShowHide = muiCamera.GetComponent("MUI_setup_ShowHide");
             if (muiShowHide != null) 
             {
                 // Argument 1 hides the other screens before the restriction message appears.
-                muiShowHide.SendMessage(((string)"MUISetupHideAll"), ((int)1), SendMessageOptions.DontRequireReceiver);
+                muiShowHide.SendMessage("MUISetupHideAll", 1, SendMessageOptions.DontRequireReceiver);
             }
             messageTransform.gameObject.SetActive(true);
         }
@@ -98,37 +98,37 @@ public class MainMenu : UnityEngine.MonoBehaviour
     public virtual void SetLanguage(int i)
     {
         // English is set first, so 0 or any index outside 1 to 10 falls back to it.
-        Trl.SetLanguage(((string)"EN"));
+        Trl.SetLanguage("EN");
         switch (i) {
         case 1:
-            Trl.SetLanguage(((string)"PL"));
+            Trl.SetLanguage("PL");
             break;
         case 2:
-            Trl.SetLanguage(((string)"RU"));
+            Trl.SetLanguage("RU");
             break;
         case 3:
-            Trl.SetLanguage(((string)"ES"));
+            Trl.SetLanguage("ES");
             break;
         case 4:
-            Trl.SetLanguage(((string)"GE"));
+            Trl.SetLanguage("GE");
             break;
         case 5:
-            Trl.SetLanguage(((string)"FR"));
+            Trl.SetLanguage("FR");
             break;
         case 6:
-            Trl.SetLanguage(((string)"TR"));
+            Trl.SetLanguage("TR");
             break;
         case 7:
-            Trl.SetLanguage(((string)"PT"));
+            Trl.SetLanguage("PT");
             break;
         case 8:
-            Trl.SetLanguage(((string)"IT"));
+            Trl.SetLanguage("IT");
             break;
         case 9:
-            Trl.SetLanguage(((string)"ID"));
+            Trl.SetLanguage("ID");
             break;
         case 10:
-            Trl.SetLanguage(((string)"MY"));
+            Trl.SetLanguage("MY");
             break;
         default:
             break;
@@ -149,7 +149,7 @@ public class MainMenu : UnityEngine.MonoBehaviour
 
     public virtual void OpenBookLink()
     {
-        Application.OpenURL(((string)"https://play.google.com/store/books/details/Sample_Author_Zombie_Defense_Origins?id=vR1TBAAAQBAJ"));
+        Application.OpenURL("https://play.google.com/store/books/details/Sample_Author_Zombie_Defense_Origins?id=vR1TBAAAQBAJ");
     }
 
     /// <summary>
@@ -162,7 +162,7 @@ public class MainMenu : UnityEngine.MonoBehaviour
             return;
         }
         loading = true;
-        Application.LoadLevel(((string)"mainmenu"));
+        Application.LoadLevel("mainmenu");
     }
 
     public virtual void StartSettings()
@@ -172,7 +172,7 @@ public class MainMenu : UnityEngine.MonoBehaviour
             return;
         }
         loading = true;
-        Application.LoadLevel(((string)"languageSelect"));
+        Application.LoadLevel("languageSelect");
     }
 
     public virtual void Leaderboards()
@@ -182,7 +182,7 @@ public class MainMenu : UnityEngine.MonoBehaviour
             return;
         }
         loading = true;
-        Application.LoadLevel(((string)"leaderboards"));
+        Application.LoadLevel("leaderboards");
     }
 
     public virtual IEnumerator Cloud()
@@ -199,17 +199,17 @@ public class MainMenu : UnityEngine.MonoBehaviour
             yield break;
         }
         loading = true;
-        this.gameObject.SendMessage(((string)"FadeOut"), ((float)0.35f));
+        this.gameObject.SendMessage("FadeOut", 0.35f);
         // The 0.3 s wait is shorter than the 0.35 s fade, so the scene switches just before the
         // fade ends.
-        yield return ((object)(new WaitForSeconds(0.3f)));
+        yield return new WaitForSeconds(0.3f);
         if (CloudSave_Game.IsCloudEnabled()) 
         {
             Application.LoadLevel(CloudSave_Config.cloudSaveSceneName);
         }
         else
         {
-            Application.LoadLevel(((string)"ImportExport"));
+            Application.LoadLevel("ImportExport");
         }
     }
 
@@ -220,9 +220,9 @@ public class MainMenu : UnityEngine.MonoBehaviour
             yield break;
         }
         loading = true;
-        this.gameObject.SendMessage(((string)"FadeOut"), ((float)0.35f));
-        yield return ((object)(new WaitForSeconds(0.3f)));
-        Application.LoadLevel(((string)"getMoney"));
+        this.gameObject.SendMessage("FadeOut", 0.35f);
+        yield return new WaitForSeconds(0.3f);
+        Application.LoadLevel("getMoney");
     }
 
     public virtual IEnumerator LoadSetLanguage()
@@ -232,9 +232,9 @@ public class MainMenu : UnityEngine.MonoBehaviour
             yield break;
         }
         loading = true;
-        this.gameObject.SendMessage(((string)"FadeOut"), ((float)0.35f));
-        yield return ((object)(new WaitForSeconds(0.3f)));
-        Application.LoadLevel(((string)"languageSelect"));
+        this.gameObject.SendMessage("FadeOut", 0.35f);
+        yield return new WaitForSeconds(0.3f);
+        Application.LoadLevel("languageSelect");
     }
 
     public virtual IEnumerator StartGame(int dif)
@@ -250,9 +250,9 @@ public class MainMenu : UnityEngine.MonoBehaviour
         // Difficulty changes only after the guards pass, so ignored taps leave it as it was.
         MissionManager.difficulty = dif;
         loading = true;
-        this.gameObject.SendMessage(((string)"FadeOut"), ((float)0.35f));
-        yield return ((object)(new WaitForSeconds(0.3f)));
-        Application.LoadLevel(((string)"missions"));
+        this.gameObject.SendMessage("FadeOut", 0.35f);
+        yield return new WaitForSeconds(0.3f);
+        Application.LoadLevel("missions");
     }
 
     public virtual IEnumerator Upgrades(int dif)
@@ -267,16 +267,16 @@ public class MainMenu : UnityEngine.MonoBehaviour
         }
         MissionManager.difficulty = dif;
         loading = true;
-        this.gameObject.SendMessage(((string)"FadeOut"), ((float)0.35f));
-        yield return ((object)(new WaitForSeconds(0.3f)));
+        this.gameObject.SendMessage("FadeOut", 0.35f);
+        yield return new WaitForSeconds(0.3f);
         // Any positive difficulty opens menuGold; 0 or below opens menu.
-        if (dif > ((int)0)) 
+        if (dif > 0) 
         {
-            Application.LoadLevel(((string)"menuGold"));
+            Application.LoadLevel("menuGold");
         }
         else
         {
-            Application.LoadLevel(((string)"menu"));
+            Application.LoadLevel("menu");
         }
     }
 
@@ -287,9 +287,9 @@ public class MainMenu : UnityEngine.MonoBehaviour
             yield break;
         }
         loading = true;
-        this.gameObject.SendMessage(((string)"FadeOut"), ((float)0.35f));
-        yield return ((object)(new WaitForSeconds(0.3f)));
-        Application.LoadLevel(((string)"shop"));
+        this.gameObject.SendMessage("FadeOut", 0.35f);
+        yield return new WaitForSeconds(0.3f);
+        Application.LoadLevel("shop");
     }
 
     public virtual IEnumerator Exit()
@@ -301,8 +301,8 @@ public class MainMenu : UnityEngine.MonoBehaviour
         loading = true;
         // The banner is hidden only after loading is claimed, so repeated taps skip it.
         GameAdManager.HideBanner();
-        this.gameObject.SendMessage(((string)"FadeOut"), ((float)0.35f));
-        yield return ((object)(new WaitForSeconds(0.3f)));
+        this.gameObject.SendMessage("FadeOut", 0.35f);
+        yield return new WaitForSeconds(0.3f);
         Application.Quit();
     }
 

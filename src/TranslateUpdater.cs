@@ -40,14 +40,14 @@ public class TranslateUpdater : MonoBehaviour
 			return;
 		}
 		string curKey = PlayerPrefs.GetString("Language");
-		string key = ("LanVersion" + curKey as string);
+		string key = "LanVersion" + curKey;
 		// Stored versions below defaultVersion are dropped with their text, so the built-in
 		// translation is used again.
 		if (PlayerPrefs.HasKey(key) && PlayerPrefs.GetInt(key) < defaultVersion)
 		{
-			Debug.Log((("DeletedKey: " + key) as string));
+			Debug.Log("DeletedKey: " + key);
 			PlayerPrefs.DeleteKey(key);
-			key = ("loc" + curKey as string);
+			key = "loc" + curKey;
 			if (PlayerPrefs.HasKey(key))
 			{
 				PlayerPrefs.DeleteKey(key);
@@ -58,23 +58,23 @@ public class TranslateUpdater : MonoBehaviour
 
 	public virtual IEnumerator LoadLanguageVersions ()
 	{
-		Debug.Log((((("Download languages from: " + serverUrl) as string) + "/languages.txt") as string));
-		WWW www = new WWW((serverUrl + "/languages.txt" as string));
+		Debug.Log("Download languages from: " + serverUrl + "/languages.txt");
+		WWW www = new WWW(serverUrl + "/languages.txt");
 		yield return www;
 		if ( ! string.IsNullOrEmpty(www.error))
 		{
-			Debug.Log((("Download languages error: " + www.error) as string));
+			Debug.Log("Download languages error: " + www.error);
 			yield break;
 		}
-		Debug.Log((("Download languages succeded: " + www.text) as string));
+		Debug.Log("Download languages succeded: " + www.text);
 		// Expects entries like "EN,English,1200;DE,Deutsch,1100"; each entry needs three comma
 		// fields with an integer version; a trailing ';' adds no entry.
-		string[] languageList = www.text.Split(new char[] {";"[0]}, StringSplitOptions.RemoveEmptyEntries);
-		versions = new LanguageVersionData[((Array) languageList).Length];
-		for (int i = 0; i < ((Array) languageList).Length; i++)
+		string[] languageList = www.text.Split(new char[] {';'}, StringSplitOptions.RemoveEmptyEntries);
+		versions = new LanguageVersionData[languageList.Length];
+		for (int i = 0; i < languageList.Length; i++)
 		{
 			versions[i] = new LanguageVersionData();
-			string[] argumentList = languageList[i].Split(","[0]);
+			string[] argumentList = languageList[i].Split(',');
 			versions[i].id = argumentList[0];
 			versions[i].label = argumentList[1];
 			versions[i].version = int.Parse(argumentList[2]);
@@ -84,19 +84,19 @@ public class TranslateUpdater : MonoBehaviour
 			versions[i].id = encoder.GetString(encoder.GetBytes(versions[i].id));
 		}
 		int currentVersion = defaultVersion;
-		string str = ("LanVersion" + Trl.ID() as string);
-		if (PlayerPrefs.HasKey(str))
+		string versionKey = "LanVersion" + Trl.ID();
+		if (PlayerPrefs.HasKey(versionKey))
 		{
-			currentVersion = PlayerPrefs.GetInt(str);
+			currentVersion = PlayerPrefs.GetInt(versionKey);
 		}
-		Debug.Log((("CurrentVersion: " + currentVersion) as string));
+		Debug.Log("CurrentVersion: " + currentVersion);
 		// Never falls below defaultVersion, so a server version must exceed it, e.g. 1101 over
 		// 1100, to download.
 		if (currentVersion < defaultVersion)
 		{
 			currentVersion = defaultVersion;
 		}
-		for (int i = 0; i < ((Array) languageList).Length; i++)
+		for (int i = 0; i < languageList.Length; i++)
 		{
 			Debug.Log("[" + versions[i].id + "] == [" + Trl.ID() + "]    " + versions[i].version + " > " + currentVersion + "  def: " + defaultVersion);
 			if (versions[i].id == Trl.ID() && versions[i].version > currentVersion)
@@ -111,15 +111,15 @@ public class TranslateUpdater : MonoBehaviour
 
 	public virtual IEnumerator LoadFromServer (string lan, int serverVersion)
 	{
-		string url = (((serverUrl + "/loc" as string) + lan as string) + ".txt" as string);
-		Debug.Log((("Download new version from: " + url) as string));
+		string url = serverUrl + "/loc" + lan + ".txt";
+		Debug.Log("Download new version from: " + url);
 		WWW www = new WWW(url);
 		yield return www;
 		// On error nothing is stored, so the next start tries again.
 		if (string.IsNullOrEmpty(www.error))
 		{
-			PlayerPrefs.SetString(("loc" + lan as string), www.text);
-			PlayerPrefs.SetInt(("LanVersion" + lan as string), serverVersion);
+			PlayerPrefs.SetString("loc" + lan, www.text);
+			PlayerPrefs.SetInt("LanVersion" + lan, serverVersion);
 			PlayerPrefs.Save();
 			Trl.Refresh();
 		}
