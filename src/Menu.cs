@@ -12,22 +12,19 @@ public class Menu : MonoBehaviour
 	/// </summary>
 	public void Start ()
 		{
-		int menuZ = -7;
 		Vector3 position = transform.position;
-		position.z = menuZ;
+		position.z = -7;
 		transform.position = position;
 		
 		// Zero step only clamps z into zoomMin..zoomMax; -7 is already inside, so it stays.
 		Zoom(0);
 		
-		float menuY = 1.5f;
 		position = transform.position;
-		position.y = menuY;
+		position.y = 1.5f;
 		transform.position = position;
 		
-		int menuX = 0;
 		position = transform.position;
-		position.x = menuX;
+		position.x = 0;
 		transform.position = position;
 		
 		gameObject.SendMessage("FadeIn", 0.3f);
@@ -59,16 +56,14 @@ public void Switch2D3D ()
 	Vector3 angles;
 	if(MUI_data.Get(7))
 		{
-		int menuX = 335;
 		angles = transform.localEulerAngles;
-		angles.x = menuX;
+		angles.x = 335;
 		transform.localEulerAngles = angles;
 		}
 	else
 		{
-		int menuX2 = 0;
 		angles = transform.localEulerAngles;
-		angles.x = menuX2;
+		angles.x = 0;
 		transform.localEulerAngles = angles;
 		}
 	
@@ -85,13 +80,12 @@ public void UpdateButtons ()
 	cashText.text = Trl.Get("tCash")+": "+Format.Cash(PlayerPrefs.GetInt("Cash"));
 	
 	GameObject[] allButtons = GameObject.FindGameObjectsWithTag("Upgrade");
-	foreach (GameObject uaa in allButtons)
+	foreach (GameObject upgradeButton in allButtons)
 		{
 		// Each "Upgrade"-tagged button copies this object's x tilt.
-		float menuStartX = transform.localEulerAngles.x;
-		Vector3 angles = uaa.transform.localEulerAngles;
-		angles.x = menuStartX;
-		uaa.transform.localEulerAngles = angles;
+		Vector3 angles = upgradeButton.transform.localEulerAngles;
+		angles.x = transform.localEulerAngles.x;
+		upgradeButton.transform.localEulerAngles = angles;
 		}
 
 	}
