@@ -17,12 +17,7 @@ public static class CloudSave_Utils
 
 	public static string RSA_encrypt(string toBeEncrypted)
 	{
-		string strToEncrypt = toBeEncrypted;
-
-		string modulus = CloudSave_UserSession.publicModulus;
-		string exponent = CloudSave_UserSession.publicExponent;
-
-		return strToEncrypt;
+		return toBeEncrypted;
 	}
 
 	public static void generateAESkeyAndIV()
