@@ -3,13 +3,13 @@ using System.Collections;
 
 public class CashInShop : MonoBehaviour {
 
-	string tc = string.Empty;
+	string cashLabel = string.Empty;
 	TextMesh tm;
 
 	// Use this for initialization
 	void Start () {
 		tm = (TextMesh)GetComponent(typeof(TextMesh));
-		tc = Trl.Get("tCash") + ": ";
+		cashLabel = Trl.Get("tCash") + ": ";
 		// Cash is re-read every half second so changes made elsewhere show without a callback.
 		StartCoroutine(CashCoroutine());
 	}
@@ -17,7 +17,7 @@ public class CashInShop : MonoBehaviour {
 	IEnumerator CashCoroutine () {
 		while(true)
 		{
-			tm.text = tc + Format.Cash(PlayerPrefs.GetInt("Cash"));
+			tm.text = cashLabel + Format.Cash(PlayerPrefs.GetInt("Cash"));
 			yield return new WaitForSeconds(0.5f);
 		}
 	}
