@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Ad state is static and shared across scenes. The component instance only picks one ad object,
@@ -288,10 +286,6 @@ public class GameAdManager : UnityEngine.MonoBehaviour
     }
 
     public static void StartVideo()
-    {
-    }
-
-    public virtual void Main()
     {
     }
 } // class GameAdManager

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang;
 using UnityEngine;
 
 /// <summary>
@@ -107,9 +106,5 @@ public class GameAnalytics : UnityEngine.MonoBehaviour
             DevConsole.Log("GameAnalytics LogAppsFlyerEvent " + eventName + ", " + eventValue);
             AppsFlyer.trackEvent(eventName, eventValue);
         }
-    }
-
-    public virtual void Main()
-    {
     }
 } // class GameAnalytics

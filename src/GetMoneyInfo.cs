@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class GetMoneyInfo : UnityEngine.MonoBehaviour
@@ -32,9 +30,5 @@ public class GetMoneyInfo : UnityEngine.MonoBehaviour
             }
             yield return new WaitForSeconds(1);
         }
-    }
-
-    public virtual void Main()
-    {
     }
 } // class GetMoneyInfo

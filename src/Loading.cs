@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang;
 using UnityEngine;
 
 [Serializable]
@@ -30,9 +29,5 @@ public class Loading : UnityEngine.MonoBehaviour
         }
         // The caller must store the scene name under sceneToLoad before this scene loads.
         UnityEngine.Application.LoadLevel(UnityEngine.PlayerPrefs.GetString("sceneToLoad"));
-    }
-
-    public virtual void Main()
-    {
     }
 } // class Loading

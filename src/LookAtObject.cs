@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang;
 using UnityEngine;
 
 [Serializable]
@@ -17,9 +16,5 @@ public class LookAtObject : UnityEngine.MonoBehaviour
     public virtual void Update()
     {
         transform.LookAt(obj);
-    }
-
-    public virtual void Main()
-    {
     }
 } // class LookAtObject

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang;
 using UnityEngine;
 
 /// <summary>
@@ -304,9 +303,5 @@ public class MainMenu : UnityEngine.MonoBehaviour
         this.gameObject.SendMessage("FadeOut", 0.35f);
         yield return new WaitForSeconds(0.3f);
         Application.Quit();
-    }
-
-    public virtual void Main()
-    {
     }
 } // class MainMenu

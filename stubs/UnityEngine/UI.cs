@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine: UnityEngine.UI's text and input field, and the namespaces that the
-// scripts import without using a member of them (UnityEngine.SceneManagement, Boo.Lang,
-// UnityScript.Lang).
+// Stand-in for the Unity engine: UnityEngine.UI's text and input field, and
+// UnityEngine.SceneManagement, which the scripts import without using a member of it.
 namespace UnityEngine.UI
 {
 	public class Text : Component
@@ -18,14 +17,4 @@ namespace UnityEngine.UI
 namespace UnityEngine.SceneManagement
 {
 	public static class SceneManager { }
-}
-
-namespace Boo.Lang
-{
-	public static class Builtins { }
-}
-
-namespace UnityScript.Lang
-{
-	public static class UnityBuiltins { }
 }
