@@ -22,8 +22,8 @@ public class MainMenu : UnityEngine.MonoBehaviour
 
     public virtual void Start()
     {
-        // -1 keeps the screen from sleeping; the frame rate is capped at 30.
-        UnityEngine.Screen.sleepTimeout = -1;
+        // The screen never sleeps; the frame rate is capped at 30.
+        UnityEngine.Screen.sleepTimeout = SleepTimeout.NeverSleep;
         UnityEngine.Application.targetFrameRate = 30;
         this.gameObject.SendMessage("FadeIn", 0.3f);
         GameAdManager.CheckBannerOff();
