@@ -4,8 +4,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Issue 3 (translations, the upgrades screen, buttons) and issue 6 (the main menu, its rewards,
-// extras, loading).
+// The translations, the upgrades screen and its buttons, and the main menu with its rewards, extras
+// and loading.
 public class MenuTests
 {
 	static GameObject Find(string path) { return GameObject.Find(path); }
