@@ -8,7 +8,7 @@ using UnityEngine;
 /// keeps it alive and starts the SDKs.
 /// </summary>
 [Serializable]
-public class GameAdManager : UnityEngine.MonoBehaviour
+public class GameAdManager : MonoBehaviour
 {
     public GameObject[] addObjects;
     public string adsDataUrl = "http://ads.example/ZombieDefense/ADS.txt";
@@ -34,16 +34,16 @@ public class GameAdManager : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual IEnumerator LoadDataFromNet()
     {
-        UnityEngine.Debug.Log("Start WWW request");
+        Debug.Log("Start WWW request");
         WWW www = new WWW(adsDataUrl);
         yield return www;
         if (!string.IsNullOrEmpty(www.error)) 
         {
-            UnityEngine.Debug.Log(www.error);
+            Debug.Log(www.error);
         }
         else
         {
-            UnityEngine.Debug.Log(www.text);
+            Debug.Log(www.text);
             string[] data = www.text.Split(new char[] {','});
             if (data.Length >= 7) 
             {
@@ -84,15 +84,15 @@ public class GameAdManager : UnityEngine.MonoBehaviour
         {
             if (addObject != null) 
             {
-                UnityEngine.Object.Destroy(addObject);
+                Destroy(addObject);
             }
             yield break;
         }
         // Survives scene loads together with its ad object, so the SDK objects stay alive.
-        UnityEngine.Object.DontDestroyOnLoad(gameObject);
+        DontDestroyOnLoad(gameObject);
         if (addObject != null) 
         {
-            UnityEngine.Object.DontDestroyOnLoad(addObject);
+            DontDestroyOnLoad(addObject);
         }
         this.StartCoroutine(LoadDataFromNet());
         AppLovin.InitializeSdk();
@@ -102,7 +102,7 @@ public class GameAdManager : UnityEngine.MonoBehaviour
         addObject.SetActive(true);
         yield return null;
         // The Upgrade170 key suppresses the banner here, in ShowBanner and via CheckBannerOff.
-        if (!UnityEngine.PlayerPrefs.HasKey("Upgrade170") && AdMobController.Instance != null) 
+        if (!PlayerPrefs.HasKey("Upgrade170") && AdMobController.Instance != null) 
         {
             AdMobController.Instance.DisplayBanner("banner1");
             bannerVisible = true;
@@ -116,7 +116,7 @@ public class GameAdManager : UnityEngine.MonoBehaviour
 
     public static void CheckBannerOff()
     {
-        if (UnityEngine.PlayerPrefs.HasKey("Upgrade170")) 
+        if (PlayerPrefs.HasKey("Upgrade170")) 
         {
             GameAdManager.HideBanner();
         }
@@ -128,7 +128,7 @@ public class GameAdManager : UnityEngine.MonoBehaviour
     /// </summary>
     public static string GetVendorName()
     {
-        if (!(test)) 
+        if (!test) 
         {
             return string.Empty;
         }
@@ -157,11 +157,11 @@ public class GameAdManager : UnityEngine.MonoBehaviour
         {
             return false;
         }
-        if (UnityEngine.PlayerPrefs.HasKey("shopMapPack1") || UnityEngine.PlayerPrefs.HasKey("Upgrade110")) 
+        if (PlayerPrefs.HasKey("shopMapPack1") || PlayerPrefs.HasKey("Upgrade110")) 
         {
-            UnityEngine.PlayerPrefs.SetInt("shopMapPack1", 173);
-            UnityEngine.PlayerPrefs.SetInt("Upgrade110", 1);
-            UnityEngine.PlayerPrefs.SetInt("Upgrade170", 1);
+            PlayerPrefs.SetInt("shopMapPack1", 173);
+            PlayerPrefs.SetInt("Upgrade110", 1);
+            PlayerPrefs.SetInt("Upgrade170", 1);
             return false;
         }
         return true;
@@ -177,7 +177,7 @@ public class GameAdManager : UnityEngine.MonoBehaviour
     /// </summary>
     public static bool CanShowNextFullScreenAd()
     {
-        return !(!test && !(UnityEngine.Time.time >= lastInterstitialTime + minInterstitialTime)) && GameAdManager.IsVendorReady();
+        return !(!test && !(Time.time >= lastInterstitialTime + minInterstitialTime)) && GameAdManager.IsVendorReady();
     }
 
     /// <summary>
@@ -197,7 +197,7 @@ public class GameAdManager : UnityEngine.MonoBehaviour
         }
         // The time is stamped before showing, so the interval counts from the attempt. The cast
         // drops the fraction.
-        lastInterstitialTime = (int)UnityEngine.Time.time;
+        lastInterstitialTime = (int)Time.time;
         int rand = UnityEngine.Random.Range(0, 100);
         DevConsole.Log("GameAdManager: Amazon IsInterstitialReady: " + (AmazonAds.current == null ? (object)AmazonAds.current : (object)AmazonAds.current.IsInterstitialReady()) + " rand: " + rand + " chance: " + (AmazonAds.current == null ? (object)"none" : (object)AmazonAds.current.interstitialChancePercent));
         // Amazon goes first only when rand is below its chance percent. Otherwise the order is
@@ -238,7 +238,7 @@ public class GameAdManager : UnityEngine.MonoBehaviour
     public static void HideBanner()
     {
         DevConsole.Log("GameAdManager.HideBanner");
-        if (!(bannerVisible)) 
+        if (!bannerVisible) 
         {
             DevConsole.Log(" -> already hidden");
             return;
@@ -269,7 +269,7 @@ public class GameAdManager : UnityEngine.MonoBehaviour
         }
         // bannerVisible is set even when ads are off or AdMob is absent. A later HideBanner still
         // runs its hide path.
-        if (!UnityEngine.PlayerPrefs.HasKey("Upgrade170")) 
+        if (!PlayerPrefs.HasKey("Upgrade170")) 
         {
             bannerVisible = true;
             // AreAdActive can write purchase keys as a side effect.

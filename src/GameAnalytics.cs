@@ -6,7 +6,7 @@ using UnityEngine;
 /// instance has run Awake.
 /// </summary>
 [Serializable]
-public class GameAnalytics : UnityEngine.MonoBehaviour
+public class GameAnalytics : MonoBehaviour
 {
     public GoogleAnalyticsV3 googleAnalytics;
     [NonSerialized] public static GameAnalytics instance;
@@ -19,11 +19,11 @@ public class GameAnalytics : UnityEngine.MonoBehaviour
         if (instance == null) 
         {
             instance = this;
-            UnityEngine.Object.DontDestroyOnLoad(gameObject);
+            DontDestroyOnLoad(gameObject);
         }
         else
         {
-            UnityEngine.Object.Destroy(gameObject);
+            Destroy(gameObject);
         }
     }
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [Serializable]
-public class GetMoneyInfo : UnityEngine.MonoBehaviour
+public class GetMoneyInfo : MonoBehaviour
 {
 
     public virtual void Start()

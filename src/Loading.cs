@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [Serializable]
-public class Loading : UnityEngine.MonoBehaviour
+public class Loading : MonoBehaviour
 {
     public bool exitApp = false;
 
@@ -24,10 +24,10 @@ public class Loading : UnityEngine.MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         if (exitApp) 
         {
-            UnityEngine.Application.Quit();
+            Application.Quit();
             yield break;
         }
         // The caller must store the scene name under sceneToLoad before this scene loads.
-        UnityEngine.Application.LoadLevel(UnityEngine.PlayerPrefs.GetString("sceneToLoad"));
+        Application.LoadLevel(PlayerPrefs.GetString("sceneToLoad"));
     }
 } // class Loading

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public class LookAtObject : UnityEngine.MonoBehaviour
+public class LookAtObject : MonoBehaviour
 {
     public Transform obj;
 

@@ -8,7 +8,7 @@ using UnityEngine;
 /// field, so a new scene load resets it.
 /// </summary>
 [Serializable]
-public class MainMenu : UnityEngine.MonoBehaviour
+public class MainMenu : MonoBehaviour
 {
     /// <summary>
     /// One-shot flag, cleared as soon as Start consumes it.
@@ -23,8 +23,8 @@ public class MainMenu : UnityEngine.MonoBehaviour
     public virtual void Start()
     {
         // The screen never sleeps; the frame rate is capped at 30.
-        UnityEngine.Screen.sleepTimeout = SleepTimeout.NeverSleep;
-        UnityEngine.Application.targetFrameRate = 30;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
+        Application.targetFrameRate = 30;
         this.gameObject.SendMessage("FadeIn", 0.3f);
         GameAdManager.CheckBannerOff();
         if (MainMenu.startOnUpgradesScreen) 
@@ -66,7 +66,7 @@ public class MainMenu : UnityEngine.MonoBehaviour
         DateTime currentDate = DateTime.Now;
         TimeZone localZone = TimeZone.CurrentTimeZone;
         TimeSpan currentOffset = localZone.GetUtcOffset(currentDate);
-        UnityEngine.Debug.Log("CheckPelviToAllowedCountry Utc offset: " + currentOffset);
+        Debug.Log("CheckPelviToAllowedCountry Utc offset: " + currentOffset);
         if (currentOffset.Hours <= -3 && currentOffset.Hours >= -9) 
         {
             GameObject muiCamera = GameObject.Find("Main Camera");
